@@ -56,7 +56,7 @@ namespace PRILEDOR.Utils.Converters
             return r;
         }
 
-        public static byte ToByte(bool[] p, int from)
+        public static byte ToByte(bool[] p, int from = 0)
         {
             return ToByte(p, from, 8);
         }

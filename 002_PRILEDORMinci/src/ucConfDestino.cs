@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace PRILEDOR.Minci
+{
+    public class ucConfDestino : UserControl
+    {
+    }
+}
