@@ -481,7 +481,7 @@ namespace PRILEDOR.Communication
 
         public void SendLecturaConfiguracionSalidaIndividual(Route destination, byte entrada)
         {
-            LecturaEntradasIndividuales messageType = new LecturaEntradasIndividuales();
+            LecturaSalidasIndividuales messageType = new LecturaSalidasIndividuales();
             LinkingMessage message = messageType.Build(destination, entrada);
             ReceivedResponse response = Send(message);
 

@@ -87,7 +87,8 @@ namespace PRILEDOR.Communication
 
         public int Timeout
         {
-            get { return (int)this[_timeout]; }
+            // An unset value reads as 0, so the "Timeout" setting applies.
+            get { return this[_timeout] == null ? 0 : (int)this[_timeout]; }
             set { this[_timeout] = value; }
         }
 
