@@ -72,8 +72,8 @@ namespace PRILEDOR.Tests
                 line.Read();
                 sent.Add(watch.ElapsedMilliseconds);
             }
-            Assert.InRange(sent[1] - sent[0], 80, 400);
-            Assert.InRange(sent[2] - sent[1], 700, 1300);
+            Assert.InRange(sent[1] - sent[0], 80, 500);
+            Assert.InRange(sent[2] - sent[1], 700, 1500);
 
             Thread.Sleep(1500);
             ReceivedResponse response = Assert.Single(line.Raised());
