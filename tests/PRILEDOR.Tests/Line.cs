@@ -28,6 +28,9 @@ namespace PRILEDOR.Tests
         {
             // Serial events, reception timers and retries all run on the thread pool.
             ThreadPool.SetMinThreads(16, 16);
+            // Links left by an earlier run's socat would point at ptys that are gone.
+            File.Delete("COM8");
+            File.Delete("unit8");
             socat = Process.Start("socat", "pty,raw,echo=0,link=COM8 pty,raw,echo=0,link=unit8");
             while (!File.Exists("COM8") || !File.Exists("unit8"))
                 Thread.Sleep(20);
