@@ -63,6 +63,9 @@ namespace PRILEDOR.Communication
         {
             try
             {
+                // Disconnect removed the handler; it is subscribed again here, once.
+                OnReceivedAsyncResponse -= new ReceivedAsyncResponse(MediatorImpl_OnReceivedAsyncResponse);
+                OnReceivedAsyncResponse += new ReceivedAsyncResponse(MediatorImpl_OnReceivedAsyncResponse);
                 if (!((SerialCommunicator)Communicator).Adapter.IsOpen)
                     ((SerialCommunicator)Communicator).ReConnect();
 

@@ -62,6 +62,9 @@ namespace PRILEDOR.Tests
         [Fact]
         public void UnansweredRequestIsSentTryTimesWithItsSeguidillaThenTimesOutOnce()
         {
+            // Reconnect has to subscribe again the handler that Disconnect removed.
+            line.Mediator.Disconnect();
+            Assert.True(line.Mediator.Reconnect());
             Stopwatch watch = Stopwatch.StartNew();
             line.Mediator.SendStatusLecture(Line.Route(6));
 
