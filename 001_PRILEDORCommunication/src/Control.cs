@@ -109,11 +109,11 @@ namespace PRILEDOR.Communication
             get { return !(properties == 0xff); }
             set
             {
-                // Setting true only sets bit 5; if the byte is already 0xff it stays 0xff and
-                // Registrado still reads false.
+                // Setting true sets bit 5; an unregistered control (0xff) starts again from no
+                // flags, so that it reads as registered.
                 if (value)
                 {
-                    bool[] bools = BinaryConverter.ToBoolArray(properties);
+                    bool[] bools = BinaryConverter.ToBoolArray(properties == 0xff ? (byte)0 : properties);
                     bools[5] = value;
                     properties = BinaryConverter.ToByte(bools, 0);
                 }

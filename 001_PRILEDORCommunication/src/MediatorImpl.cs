@@ -115,8 +115,9 @@ namespace PRILEDOR.Communication
         //Recibe las respuestas asincrónicas.
         private void MediatorImpl_OnReceivedAsyncResponse(ReceivedResponse response)
         {
-            // Raises the event without a null check; there has to be a subscriber.
-            OnReceivedAsyncResponseImpl(response);
+            // A timeout comes here from a timer thread, where it is raised only to a subscriber.
+            if (OnReceivedAsyncResponseImpl != null)
+                OnReceivedAsyncResponseImpl(response);
         }
 
         //Recibe los datos.
@@ -130,12 +131,17 @@ namespace PRILEDOR.Communication
                 {
                     // A reply counts as the answer to a pending message only when both the ID and
                     // the expected header match; it is then removed so a repeated reply is not
-                    // handled as an answer again.
-                    if (messagesWaitingResponse.ContainsKey(BitConverter.ToInt16(resp.Data.MessageID, 0)) &&
-                        messagesWaitingResponse[BitConverter.ToInt16(resp.Data.MessageID, 0)].Data.ExpectedHeader == resp.Data.Header)
+                    // handled as an answer again. The lock is the one Send and the retry timer take.
+                    bool answer;
+                    lock (messagesWaitingResponse)
                     {
-                        messagesWaitingResponse.Remove(BitConverter.ToInt16(resp.Data.MessageID, 0));
-
+                        answer = messagesWaitingResponse.ContainsKey(BitConverter.ToInt16(resp.Data.MessageID, 0)) &&
+                            messagesWaitingResponse[BitConverter.ToInt16(resp.Data.MessageID, 0)].Data.ExpectedHeader == resp.Data.Header;
+                        if (answer)
+                            messagesWaitingResponse.Remove(BitConverter.ToInt16(resp.Data.MessageID, 0));
+                    }
+                    if (answer)
+                    {
                         LastResponse = resp;
                         OnReceivedAsyncResponseImpl(ReceivedResponse.GetDataResponse(resp));
                     }

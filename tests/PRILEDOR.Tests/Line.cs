@@ -51,7 +51,8 @@ namespace PRILEDOR.Tests
         /// </summary>
         public void Reset()
         {
-            Communication.Base.Mediator.messagesWaitingResponse.Clear();
+            lock (Communication.Base.Mediator.messagesWaitingResponse)
+                Communication.Base.Mediator.messagesWaitingResponse.Clear();
             Thread.Sleep(150);
             unit.DiscardInBuffer();
             lock (Events)

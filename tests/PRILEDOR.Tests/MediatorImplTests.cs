@@ -33,7 +33,10 @@ namespace PRILEDOR.Tests
             byte[] id = Id((short)(DataMessage.CurrentMessageID - 1));
 
             // 2 hops: 128 + 9 × 2 = 146; relays 1 and 2 pack as 2 × 4 + 1 = 9.
-            Assert.Equal(new byte[] { 12, 146, 1, 6, 1, 4, 7, 0, 0x02, id[0], id[1], 9 }, line.Read());
+            byte[] frame = { 12, 146, 1, 6, 1, 4, 7, 0, 0x02, id[0], id[1], 9 };
+            Assert.Equal(frame, line.Read());
+            // Route 6 sends two copies in a row (seguidilla 2).
+            Assert.Equal(frame, line.Read());
 
             line.Mediator.SendLecturaConfiguracionSalidaIndividual(Line.Route(5), 3);
             id = Id((short)(DataMessage.CurrentMessageID - 1));
@@ -83,6 +86,39 @@ namespace PRILEDOR.Tests
             Assert.Equal("Timeout", response.Error);
             Assert.Equal(6, response.Source);
             Assert.Throws<TimeoutException>(() => line.Read());
+
+            // Disconnected while a request is pending: its timeout finds no subscriber and raises
+            // nothing, instead of bringing the process down.
+            line.Mediator.SendStatusLecture(Line.Route(6));
+            line.Read();
+            line.Mediator.Disconnect();
+            Thread.Sleep(2500);
+            Assert.Single(line.Raised());
+            Assert.True(line.Mediator.Reconnect());
+        }
+
+        [Fact]
+        public void RequestsSentFromSeveralThreadsAtOnceLeaveWholeFramesAndNothingPending()
+        {
+            // Four callers at once, while the retry timers send and drop the same pending messages.
+            List<Thread> senders = Enumerable.Range(0, 4).Select(t => new Thread(() =>
+            {
+                for (int i = 0; i < 50; i++)
+                    line.Mediator.SendAck(Line.Route(5), Id((short)(3000 + 100 * t + i)));
+            })).ToList();
+            senders.ForEach(sender => sender.Start());
+            senders.ForEach(sender => sender.Join());
+
+            HashSet<short> ids = new HashSet<short>();
+            for (int i = 0; i < 200; i++)
+            {
+                byte[] frame = line.Read();
+                Assert.Equal(Headers.GetHeader("ACK").Header, frame[8]);
+                ids.Add(BitConverter.ToInt16(frame, 9));
+            }
+            Assert.Equal(200, ids.Count);
+            Thread.Sleep(1500);
+            Assert.Empty(Mediator.messagesWaitingResponse);
         }
 
         [Fact]
@@ -138,7 +174,8 @@ namespace PRILEDOR.Tests
             line.Mediator.SendAddressAssigner(1, 6);
             byte[] id = Id((short)(DataMessage.CurrentMessageID - 1));
 
-            // Routing.xml routes 255 through 2 and 3.
+            // Routing.xml routes 255 through 2 and 3; a unit listed twice before it does not stop
+            // the file's loading.
             Assert.Equal(new byte[] { 12, 146, 1, 255, 1, 2, 3, 0, 0xfd, id[0], id[1], 6 }, line.Read());
         }
 
@@ -160,6 +197,9 @@ namespace PRILEDOR.Tests
             control.Registrado = false;
             Assert.Equal(0xff, control.Properties);
             Assert.False(control.Registrado);
+            control.Registrado = true;
+            Assert.True(control.Registrado);
+            Assert.Equal(0x20, control.Properties);
         }
 
         [Fact]

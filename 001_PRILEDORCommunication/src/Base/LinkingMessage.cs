@@ -341,13 +341,13 @@ namespace PRILEDOR.Communication.Base
                         if (Convert.ToInt32(row[1]) == Convert.ToInt32(route[1]))
                             path.Add(Convert.ToByte(route[0]));
                     }
-                    // A duplicate ID throws. The catch below swallows it, so the rows added before
-                    // it remain.
-                    routing.Add(id, path.ToArray());
+                    // A later entry with the same ID replaces the earlier one.
+                    routing[id] = path.ToArray();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Utils.Logs.File.Log4Error(typeof(LinkingMessage), "Error al cargar el archivo de ruteo.", ex);
             }
         }
 

@@ -231,17 +231,25 @@ namespace PRILEDOR.Communication.Base
         }
         public ReceivedResponse Send(LinkingMessage msg, byte tryTimes, byte seguidilla)
         {
-            // Resending an id that is already pending keeps its original retry settings.
-            if (!messagesWaitingResponse.ContainsKey(BitConverter.ToInt16(msg.Data.MessageID, 0)))
+            // The pending messages are shared with the timer and reception threads: every use of
+            // them takes this lock, and the timer is assigned before its first firing can run.
+            lock (messagesWaitingResponse)
             {
-                messagesWaitingResponse.Add(BitConverter.ToInt16(msg.Data.MessageID, 0), msg);
-                msg.TryTimes = tryTimes;
-                msg.Seguidilla = seguidilla;
+                // Resending an id that is already pending keeps its original retry settings, and
+                // stops its retry timer so that only the new one goes on.
+                if (!messagesWaitingResponse.ContainsKey(BitConverter.ToInt16(msg.Data.MessageID, 0)))
+                {
+                    messagesWaitingResponse.Add(BitConverter.ToInt16(msg.Data.MessageID, 0), msg);
+                    msg.TryTimes = tryTimes;
+                    msg.Seguidilla = seguidilla;
+                }
+                else if (messagesWaitingResponse[BitConverter.ToInt16(msg.Data.MessageID, 0)].Timer != null)
+                    messagesWaitingResponse[BitConverter.ToInt16(msg.Data.MessageID, 0)].Timer.Dispose();
+                // A due time of 0 makes the first transmission run at once on a timer thread. Send
+                // then returns before anything has been transmitted. Sent holds the frame and the
+                // error is NoError.
+                msg.Timer = new Timer((_) => Timer_Elapsed(BitConverter.ToInt16(msg.Data.MessageID, 0)), null, 0, System.Threading.Timeout.Infinite);
             }
-            // A due time of 0 makes the first transmission run at once on a timer thread. Send
-            // then returns before anything has been transmitted. Sent holds the frame and the
-            // error is NoError.
-            msg.Timer = new Timer((_) => Timer_Elapsed(BitConverter.ToInt16(msg.Data.MessageID, 0)), null, 0, System.Threading.Timeout.Infinite);
             ReceivedResponse resp = new ReceivedResponse();
             resp.Sent = msg.DataToSend;
             resp.Error = Errors.NoError.ToString();
@@ -258,63 +266,70 @@ namespace PRILEDOR.Communication.Base
         /// </summary>
         private void Timer_Elapsed(Int16 msgID)
         {
-            if (messagesWaitingResponse.ContainsKey(msgID))
+            ReceivedResponse timeoutResponse = null;
+            lock (messagesWaitingResponse)
             {
-                LinkingMessage msg = messagesWaitingResponse[msgID];
-                try
+                if (messagesWaitingResponse.ContainsKey(msgID))
                 {
-                    msg.Timer.Dispose();
-                }
-                catch { }
-                msg.Try++;
-                // With TryTimes = 3, the message is sent on tries 1 to 3 and times out on try 4.
-                // Try is incremented before this test.
-                if (msg.TryTimes - (msg.Try) < 0)
-                {
-                    messagesWaitingResponse.Remove(BitConverter.ToInt16(msg.Data.MessageID, 0));
-                    // Only messages that expect a reply raise the timeout event. The event must
-                    // have a subscriber, because it is invoked without a null check.
-                    if (msg.WaitResponse)
+                    LinkingMessage msg = messagesWaitingResponse[msgID];
+                    try
                     {
-                        ReceivedResponse resp = new ReceivedResponse();
-                        resp.Sent = msg.DataToSend;
-                        resp.Error = Errors.Timeout.ToString();
-                        resp.Network = msg.NetworkAddress;
-                        resp.Source = msg.DestinationAddress;
-                        File.Log4Info(GetType(), String.Format("{0}: TIMEOUT MSG ID: {1}, HEADER: {2}, TRY: {3}", DateTime.Now, BitConverter.ToInt16(msg.Data.MessageID, 0), msg.Data.Header, msg.Try));
-                        OnReceivedAsyncResponse(resp);
+                        msg.Timer.Dispose();
                     }
-                }
-                else
-                {
-                    File.Log4Info(GetType(), String.Format("{0}: SEND MSG ID: {1}, HEADER: {2}, TRY: {3}", DateTime.Now, BitConverter.ToInt16(msg.Data.MessageID, 0), msg.Data.Header, msg.Try));
-                    // The frame is sent Seguidilla times in a row, with 100 ms between copies. A
-                    // value of 0 sends nothing but still rearms the timer.
-                    for (int i = msg.Seguidilla; i > 0; i--)
+                    catch { }
+                    msg.Try++;
+                    // With TryTimes = 3, the message is sent on tries 1 to 3 and times out on try 4.
+                    // Try is incremented before this test.
+                    if (msg.TryTimes - (msg.Try) < 0)
                     {
-                        if(i < msg.Seguidilla)
-                            Thread.Sleep(100);
-                        try
+                        messagesWaitingResponse.Remove(BitConverter.ToInt16(msg.Data.MessageID, 0));
+                        // Only messages that expect a reply raise the timeout event.
+                        if (msg.WaitResponse)
                         {
-                            Communicator.SendMessage(msg);
+                            ReceivedResponse resp = new ReceivedResponse();
+                            resp.Sent = msg.DataToSend;
+                            resp.Error = Errors.Timeout.ToString();
+                            resp.Network = msg.NetworkAddress;
+                            resp.Source = msg.DestinationAddress;
+                            File.Log4Info(GetType(), String.Format("{0}: TIMEOUT MSG ID: {1}, HEADER: {2}, TRY: {3}", DateTime.Now, BitConverter.ToInt16(msg.Data.MessageID, 0), msg.Data.Header, msg.Try));
+                            timeoutResponse = resp;
                         }
-                        catch (Exception exc)
+                    }
+                    else
+                    {
+                        File.Log4Info(GetType(), String.Format("{0}: SEND MSG ID: {1}, HEADER: {2}, TRY: {3}", DateTime.Now, BitConverter.ToInt16(msg.Data.MessageID, 0), msg.Data.Header, msg.Try));
+                        // The frame is sent Seguidilla times in a row, with 100 ms between copies. A
+                        // value of 0 sends nothing but still rearms the timer.
+                        for (int i = msg.Seguidilla; i > 0; i--)
                         {
-                            File.Log4Error(GetType(), "Error en el envio del mensaje.", exc);
+                            if(i < msg.Seguidilla)
+                                Thread.Sleep(100);
                             try
                             {
-                                Communicator.ReConnect();
+                                Communicator.SendMessage(msg);
                             }
-                            catch (Exception excc)
+                            catch (Exception exc)
                             {
-                                File.Log4Error(GetType(), "Error en la re conexion.", excc);
-                            }
-                        }                        
+                                File.Log4Error(GetType(), "Error en el envio del mensaje.", exc);
+                                try
+                                {
+                                    Communicator.ReConnect();
+                                }
+                                catch (Exception excc)
+                                {
+                                    File.Log4Error(GetType(), "Error en la re conexion.", excc);
+                                }
+                            }                        
+                        }
+                        // The retry wait is three times the message's own timeout.
+                        msg.Timer = new Timer((_) => Timer_Elapsed(BitConverter.ToInt16(msg.Data.MessageID, 0)), null, msg.Timeout * 3, System.Threading.Timeout.Infinite);
                     }
-                    // The retry wait is three times the message's own timeout.
-                    msg.Timer = new Timer((_) => Timer_Elapsed(BitConverter.ToInt16(msg.Data.MessageID, 0)), null, msg.Timeout * 3, System.Threading.Timeout.Infinite);
                 }
             }
+            // Raised outside the lock, so that a subscriber waiting on another thread that sends
+            // cannot block it, and only when there is a subscriber.
+            if (timeoutResponse != null && OnReceivedAsyncResponse != null)
+                OnReceivedAsyncResponse(timeoutResponse);
         }
         /// <summary>
         /// These dictionaries are static, so every Mediator instance shares the same pending

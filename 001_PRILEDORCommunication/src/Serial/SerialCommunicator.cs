@@ -60,8 +60,10 @@ namespace PRILEDOR.Communication.Serial
         public override void SendMessage(LinkingMessage msg)
         {
             // Clearing before writing drops leftover bytes, so the next reply starts at its length
-            // byte.
-            buffer.Clear();
+            // byte. The buffer is locked wherever it is used: the serial, reception and retry
+            // threads all reach it.
+            lock (buffer)
+                buffer.Clear();
             msg.SourceAddress = MyAddress;
             Adapter = GetSerialPort();            
             Adapter.Write(msg.DataToSend, 0, msg.Lenght);
@@ -72,26 +74,29 @@ namespace PRILEDOR.Communication.Serial
         {
             LinkingResponse response = new LinkingResponse();
             response.Error = Errors.IncorrectResponse;
-            try
+            lock (buffer)
             {
-                // The first byte is the total frame length, including itself. For example, 5 means
-                // this byte plus 4 more.
-                byte len = GetFromBuffer();
-                response.Lenght = len;
-                response.DataReceived = new byte[response.Lenght];
-                response.DataReceived[0] = response.Lenght;
-                for (int i = 1; i < response.Lenght; i++)
-                    response.DataReceived[i] = GetFromBuffer();
-                response.Error = Errors.NoError;
-                Utils.Logs.File.Log4Info(GetType(), ArrayConverters.ToString(response.DataReceived));
-            }
-            catch
+                try
+                {
+                    // The first byte is the total frame length, including itself. For example, 5 means
+                    // this byte plus 4 more.
+                    byte len = GetFromBuffer();
+                    response.Lenght = len;
+                    response.DataReceived = new byte[response.Lenght];
+                    response.DataReceived[0] = response.Lenght;
+                    for (int i = 1; i < response.Lenght; i++)
+                        response.DataReceived[i] = GetFromBuffer();
+                    response.Error = Errors.NoError;
+                    Utils.Logs.File.Log4Info(GetType(), ArrayConverters.ToString(response.DataReceived));
+                }
+                catch
 
-            {
-                // Reading past the end of the buffer lands here, and the reply is reported as a
-                // timeout.
-                Utils.Logs.File.Log4Error(GetType(), ArrayConverters.ToString(response.DataReceived));
-                response.Error = Errors.Timeout;
+                {
+                    // Reading past the end of the buffer lands here, and the reply is reported as a
+                    // timeout.
+                    Utils.Logs.File.Log4Error(GetType(), ArrayConverters.ToString(response.DataReceived));
+                    response.Error = Errors.Timeout;
+                }
             }
             return response;
         }
@@ -196,8 +201,9 @@ namespace PRILEDOR.Communication.Serial
                 if (timerRecepcion != null)
                     timerRecepcion.Dispose();
                 
-                while (Adapter.BytesToRead > 0)
-                    buffer.Add(Convert.ToByte(Adapter.ReadByte()));
+                lock (buffer)
+                    while (Adapter.BytesToRead > 0)
+                        buffer.Add(Convert.ToByte(Adapter.ReadByte()));
                 timerRecepcion = new Timer((_) => timerRecepcion_Elapsed(), null, timerRecepcionInterval, -1);
             }
             catch { }
