@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using OfficeOpenXml;
 using PRILEDOR.Minci;
@@ -63,6 +64,10 @@ namespace PRILEDOR.Mono.Tests
             Assert.Equal(list, (List<string>)BinaryConverter.DeserializeData(BinaryConverter.SerializeData(list)));
             Assert.Equal(new[] { 1, 2 }, (int[])Serialize.ByteArrayToObject(Serialize.ObjectToByteArray(new[] { 1, 2 })));
             Assert.Null(Serialize.ObjectToByteArray(null));
+
+            // Data naming any other type is refused, not turned into that object.
+            Assert.Throws<SerializationException>(() => BinaryConverter.DeserializeData(BinaryConverter.SerializeData(new Version(1, 2))));
+            Assert.Throws<SerializationException>(() => Serialize.ByteArrayToObject(Serialize.ObjectToByteArray(new List<Version> { new Version(1, 2) })));
         }
 
         [Fact]
@@ -90,6 +95,9 @@ namespace PRILEDOR.Mono.Tests
 
             // Jet (.xls) is a Windows provider: without it the table comes back empty.
             Assert.Empty(Excel.ExportExcelToDataTable(file).Columns);
+            // An export that writes nothing says so.
+            Exception error = Assert.Throws<Exception>(() => Excel.ExportDataTableToExcel(table, file + ".xls", file + ".falta"));
+            Assert.IsType<FileNotFoundException>(error.InnerException);
         }
 
     }

@@ -17,7 +17,7 @@ namespace  PRILEDOR.Utils.Configuration
             get
             {
                 if (commPort == string.Empty)
-                    GetCommConfiguration();
+                    commPort = ConfigurationManager.AppSettings["CommPort"];
                 return SerialPort.commPort;
             }
             set
@@ -31,7 +31,7 @@ namespace  PRILEDOR.Utils.Configuration
             get
             {
                 if (baudRate == string.Empty)
-                    GetCommConfiguration();
+                    baudRate = ConfigurationManager.AppSettings["BaudRate"];
                 return SerialPort.baudRate;
             }
             set
@@ -45,7 +45,7 @@ namespace  PRILEDOR.Utils.Configuration
             get
             {
                 if (dataBits == string.Empty)
-                    GetCommConfiguration();
+                    dataBits = ConfigurationManager.AppSettings["DataBits"];
                 return SerialPort.dataBits;
             }
             set
@@ -59,7 +59,7 @@ namespace  PRILEDOR.Utils.Configuration
             get
             {
                 if (parity == string.Empty)
-                    GetCommConfiguration();
+                    parity = ConfigurationManager.AppSettings["Parity"];
                 return SerialPort.parity;
             }
             set
@@ -73,7 +73,7 @@ namespace  PRILEDOR.Utils.Configuration
             get
             {
                 if (stopBit == string.Empty)
-                    GetCommConfiguration();
+                    stopBit = ConfigurationManager.AppSettings["StopBit"];
                 return SerialPort.stopBit;
             }
             set
@@ -87,7 +87,7 @@ namespace  PRILEDOR.Utils.Configuration
             get
             {
                 if (timeout == -1)
-                    GetCommConfiguration();
+                    timeout = Convert.ToInt32(ConfigurationManager.AppSettings["Timeout"]);
                 return SerialPort.timeout;
             }
             set

@@ -54,30 +54,32 @@ namespace PRILEDOR.Utils.Files
 
                 connStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + @";Extended Properties=""Excel 8.0;Imex=2;HDR=Yes;""";
 
-                OleDbConnection connExcel = new OleDbConnection(connStr);
+                using (OleDbConnection connExcel = new OleDbConnection(connStr))
+                {
 
-                OleDbCommand cmdExcel = new OleDbCommand();
+                    OleDbCommand cmdExcel = new OleDbCommand();
 
-                OleDbDataAdapter oda = new OleDbDataAdapter();
+                    OleDbDataAdapter oda = new OleDbDataAdapter();
 
-                cmdExcel.Connection = connExcel;
+                    cmdExcel.Connection = connExcel;
 
-                //Get the name of First Sheet
-                connExcel.Open();
+                    //Get the name of First Sheet
+                    connExcel.Open();
                 
-                DataTable dtExcelSchema;
-                dtExcelSchema = connExcel.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
-                string SheetName = dtExcelSchema.Rows[0]["TABLE_NAME"].ToString();
-                connExcel.Close();
+                    DataTable dtExcelSchema;
+                    dtExcelSchema = connExcel.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
+                    string SheetName = dtExcelSchema.Rows[0]["TABLE_NAME"].ToString();
+                    connExcel.Close();
 
-                //Read Data from First Sheet
-                connExcel.Open();
+                    //Read Data from First Sheet
+                    connExcel.Open();
 
-                cmdExcel.CommandText = "SELECT * From [" + SheetName + "]";
-                oda.SelectCommand = cmdExcel;
-                oda.Fill(dataTable);
+                    cmdExcel.CommandText = "SELECT * From [" + SheetName + "]";
+                    oda.SelectCommand = cmdExcel;
+                    oda.Fill(dataTable);
 
-                connExcel.Close();
+                    connExcel.Close();
+                }
 
             }
             catch
@@ -96,20 +98,22 @@ namespace PRILEDOR.Utils.Files
 
                 connStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + @";Extended Properties=""Excel 8.0;Imex=2;HDR=Yes;""";
 
-                OleDbConnection connExcel = new OleDbConnection(connStr);
+                using (OleDbConnection connExcel = new OleDbConnection(connStr))
+                {
 
-                connExcel.Open();
+                    connExcel.Open();
 
-                OleDbCommand cmdExcel = new OleDbCommand("SELECT * FROM [" + sheetName + "$]", connExcel);
+                    OleDbCommand cmdExcel = new OleDbCommand("SELECT * FROM [" + sheetName + "$]", connExcel);
 
-                OleDbDataAdapter oda = new OleDbDataAdapter();
-                oda.SelectCommand = cmdExcel;
-                oda.Fill(dataTable);
+                    OleDbDataAdapter oda = new OleDbDataAdapter();
+                    oda.SelectCommand = cmdExcel;
+                    oda.Fill(dataTable);
 
-                connExcel.Close();
+                    connExcel.Close();
 
-                oda.Dispose();
-                connExcel.Dispose();
+                    oda.Dispose();
+                    connExcel.Dispose();
+                }
 
             }
             catch
@@ -129,21 +133,23 @@ namespace PRILEDOR.Utils.Files
 
                 connStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + @";Extended Properties=""Excel 8.0;Imex=2;HDR=Yes;""";
 
-                OleDbConnection connExcel = new OleDbConnection(connStr);
+                using (OleDbConnection connExcel = new OleDbConnection(connStr))
+                {
 
-                connExcel.Open();
+                    connExcel.Open();
 
-                OleDbCommand cmdExcel = new OleDbCommand("SELECT DISTINCT * FROM [Hoja1$]", connExcel);
+                    OleDbCommand cmdExcel = new OleDbCommand("SELECT DISTINCT * FROM [Hoja1$]", connExcel);
 
-                OleDbDataAdapter oda = new OleDbDataAdapter();
+                    OleDbDataAdapter oda = new OleDbDataAdapter();
 
-                oda.SelectCommand = cmdExcel;
-                oda.Fill(dataTable);
+                    oda.SelectCommand = cmdExcel;
+                    oda.Fill(dataTable);
 
-                connExcel.Close();
+                    connExcel.Close();
 
-                oda.Dispose();
-                connExcel.Dispose();
+                    oda.Dispose();
+                    connExcel.Dispose();
+                }
 
             }
             catch
@@ -164,49 +170,52 @@ namespace PRILEDOR.Utils.Files
 
                 connStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + @";Extended Properties=""Excel 8.0;Imex=2;HDR=Yes;""";
 
-                OleDbConnection connExcel = new OleDbConnection(connStr);
+                using (OleDbConnection connExcel = new OleDbConnection(connStr))
+                {
 
-                connExcel.Open();
+                    connExcel.Open();
 
-                OleDbCommand cmdExcel = new OleDbCommand();
-				cmdExcel.Connection = connExcel;
+                    OleDbCommand cmdExcel = new OleDbCommand();
+    				cmdExcel.Connection = connExcel;
 
-				//Creo las columnas
-				string insert = "INSERT INTO [Hoja1$] (";
-				int i = 0;
-				foreach (DataColumn dc in dt.Columns)
-				{
-					cmdExcel.CommandText = "ALTER TABLE [Hoja1$] ADD [" + i.ToString() + "] string";
-					cmdExcel.ExecuteNonQuery();
-					insert = insert + "[" + i.ToString() + "],";
-					i++;
-				}
+    				//Creo las columnas
+    				string insert = "INSERT INTO [Hoja1$] (";
+    				int i = 0;
+    				foreach (DataColumn dc in dt.Columns)
+    				{
+    					cmdExcel.CommandText = "ALTER TABLE [Hoja1$] ADD [" + i.ToString() + "] string";
+    					cmdExcel.ExecuteNonQuery();
+    					insert = insert + "[" + i.ToString() + "],";
+    					i++;
+    				}
 				
-				insert = insert.Substring(0, insert.Length - 1) + ") VALUES (";
-				//Cargo los datos
-				foreach (DataRow dr in dt.Rows)
-				{                  
-                    cmdExcel.CommandText = insert;
-                    cmdExcel.Parameters.Clear();
+    				insert = insert.Substring(0, insert.Length - 1) + ") VALUES (";
+    				//Cargo los datos
+    				foreach (DataRow dr in dt.Rows)
+    				{                  
+                        cmdExcel.CommandText = insert;
+                        cmdExcel.Parameters.Clear();
 
-                    foreach (DataColumn dc in dt.Columns)
-                    {
-                        cmdExcel.CommandText = cmdExcel.CommandText + "?,";
-                        cmdExcel.Parameters.AddWithValue("@p" + cmdExcel.Parameters.Count.ToString(), dr[dc].ToString());
-                    }
+                        foreach (DataColumn dc in dt.Columns)
+                        {
+                            cmdExcel.CommandText = cmdExcel.CommandText + "?,";
+                            cmdExcel.Parameters.AddWithValue("@p" + cmdExcel.Parameters.Count.ToString(), dr[dc].ToString());
+                        }
                     
-                    cmdExcel.CommandText = cmdExcel.CommandText.Substring(0, cmdExcel.CommandText.Length - 1) + ")";
-                    cmdExcel.ExecuteNonQuery();
-				}  
+                        cmdExcel.CommandText = cmdExcel.CommandText.Substring(0, cmdExcel.CommandText.Length - 1) + ")";
+                        cmdExcel.ExecuteNonQuery();
+    				}  
 
-                connExcel.Close();
+                    connExcel.Close();
 
-                connExcel.Dispose();
+                    connExcel.Dispose();
+                }
 
 
             }
             catch (Exception ex)
             {            	
+                throw new Exception("Error al exportar la tabla a Excel.", ex);
             }
         }
 
@@ -216,40 +225,43 @@ namespace PRILEDOR.Utils.Files
             {
                 Encoding enc1 = Encoding.GetEncoding("iso-8859-1");
                 Encoding enc = Encoding.UTF8;
-                StreamWriter writer = new StreamWriter(new FileStream(file, FileMode.Create), enc1);
-
-                //Creo las columnas
-                StringBuilder sb = new StringBuilder();
-                foreach (DataColumn dc in dt.Columns)
+                using (StreamWriter writer = new StreamWriter(new FileStream(file, FileMode.Create), enc1))
                 {
-                    byte[] utf8bytes = enc.GetBytes(dc.ColumnName);
-                    byte[] iso8859Bytes = Encoding.Convert(enc, enc1, utf8bytes);
-                    string s = enc1.GetString(iso8859Bytes);
-                    
-                    sb.Append(s + ";");
-                }
-                writer.WriteLine(sb.ToString());
 
-                //Cargo los datos
-                foreach (System.Data.DataRow dr in dt.Rows)
-                {
-                    sb = new StringBuilder();
+                    //Creo las columnas
+                    StringBuilder sb = new StringBuilder();
                     foreach (DataColumn dc in dt.Columns)
                     {
-                        byte[] utf8bytes = enc.GetBytes(dr[dc].ToString());
+                        byte[] utf8bytes = enc.GetBytes(dc.ColumnName);
                         byte[] iso8859Bytes = Encoding.Convert(enc, enc1, utf8bytes);
                         string s = enc1.GetString(iso8859Bytes);
-
-                        
+                    
                         sb.Append(s + ";");
                     }
                     writer.WriteLine(sb.ToString());
-                }
 
-                writer.Close();
+                    //Cargo los datos
+                    foreach (System.Data.DataRow dr in dt.Rows)
+                    {
+                        sb = new StringBuilder();
+                        foreach (DataColumn dc in dt.Columns)
+                        {
+                            byte[] utf8bytes = enc.GetBytes(dr[dc].ToString());
+                            byte[] iso8859Bytes = Encoding.Convert(enc, enc1, utf8bytes);
+                            string s = enc1.GetString(iso8859Bytes);
+
+                        
+                            sb.Append(s + ";");
+                        }
+                        writer.WriteLine(sb.ToString());
+                    }
+
+                    writer.Close();
+                }
             }
             catch (Exception ex)
             {
+                throw new Exception("Error al exportar la tabla a CSV.", ex);
             }
         }
 
@@ -262,34 +274,39 @@ namespace PRILEDOR.Utils.Files
                 Encoding enc1 = Encoding.GetEncoding("iso-8859-1");
                 Encoding enc = Encoding.UTF8;
 
-                StreamReader sr = new StreamReader(file, enc1);
-
-                //Creo las columnas
-                string line = sr.ReadLine();
-                foreach (string column in line.Split(separators))
+                using (StreamReader sr = new StreamReader(file, enc1))
                 {
-                    if (column.Trim() != string.Empty)
-                        dt.Columns.Add(column.Trim());
-                }
 
-                //Cargo los datos
-                while (!sr.EndOfStream)
-                {
-                    line = sr.ReadLine();
-                    DataRow dr = dt.NewRow();
-                    int i = 0;
-                    foreach (string column in line.Split(separators))
+                    //Creo las columnas
+                    string line = sr.ReadLine();
+                    string[] headers = line.Split(separators);
+                    foreach (string column in headers)
                     {
-                        if (i < dt.Columns.Count)
-                        {
-                            dr[i] = column;
-                        }
-
-                        i++;
+                        if (column.Trim() != string.Empty)
+                            dt.Columns.Add(column.Trim());
                     }
-                    dt.Rows.Add(dr);
+
+                    //Cargo los datos
+                    while (!sr.EndOfStream)
+                    {
+                        line = sr.ReadLine();
+                        DataRow dr = dt.NewRow();
+                        int i = 0, j = 0;
+                        foreach (string column in line.Split(separators))
+                        {
+                            // A field under an empty header is skipped, as its header was.
+                            if (i < headers.Length && headers[i].Trim() != string.Empty)
+                            {
+                                dr[j] = column;
+                                j++;
+                            }
+
+                            i++;
+                        }
+                        dt.Rows.Add(dr);
+                    }
+                    sr.Close();
                 }
-                sr.Close();
             }
             catch (Exception ex)
             {
