@@ -121,16 +121,16 @@ namespace PRILEDOR.TerminalSerie
             myCommandsSection.Commands.Clear();
             // The Order given here is the key that Form2_Load uses to route each entry back to its
             // row. Row N must keep Order N, or values will reappear in a different row next time.
-            myCommandsSection.Commands.Add(new Command { Order = 1, Description = txtCommand1Desc.Text, Value = this.txtCommand1.Text, Type = this.cboType1.SelectedItem.ToString() });
-            myCommandsSection.Commands.Add(new Command { Order = 2, Description = txtCommand2Desc.Text, Value = this.txtCommand2.Text, Type = this.cboType2.SelectedItem.ToString() });
-            myCommandsSection.Commands.Add(new Command { Order = 3, Description = txtCommand3Desc.Text, Value = this.txtCommand3.Text, Type = this.cboType3.SelectedItem.ToString() });
-            myCommandsSection.Commands.Add(new Command { Order = 4, Description = txtCommand4Desc.Text, Value = this.txtCommand4.Text, Type = this.cboType4.SelectedItem.ToString() });
-            myCommandsSection.Commands.Add(new Command { Order = 5, Description = txtCommand5Desc.Text, Value = this.txtCommand5.Text, Type = this.cboType5.SelectedItem.ToString() });
-            myCommandsSection.Commands.Add(new Command { Order = 6, Description = txtCommand6Desc.Text, Value = this.txtCommand6.Text, Type = this.cboType6.SelectedItem.ToString() });
-            myCommandsSection.Commands.Add(new Command { Order = 7, Description = txtCommand7Desc.Text, Value = this.txtCommand7.Text, Type = this.cboType7.SelectedItem.ToString() });
-            myCommandsSection.Commands.Add(new Command { Order = 8, Description = txtCommand8Desc.Text, Value = this.txtCommand8.Text, Type = this.cboType8.SelectedItem.ToString() });
-            myCommandsSection.Commands.Add(new Command { Order = 9, Description = txtCommand9Desc.Text, Value = this.txtCommand9.Text, Type = this.cboType9.SelectedItem.ToString() });
-            myCommandsSection.Commands.Add(new Command { Order = 10, Description = txtCommand10Desc.Text, Value = this.txtCommand10.Text, Type = this.cboType10.SelectedItem.ToString() });
+            myCommandsSection.Commands.Add(new Command { Order = 1, Description = txtCommand1Desc.Text, Value = this.txtCommand1.Text, Type = Convert.ToString(this.cboType1.SelectedItem) });
+            myCommandsSection.Commands.Add(new Command { Order = 2, Description = txtCommand2Desc.Text, Value = this.txtCommand2.Text, Type = Convert.ToString(this.cboType2.SelectedItem) });
+            myCommandsSection.Commands.Add(new Command { Order = 3, Description = txtCommand3Desc.Text, Value = this.txtCommand3.Text, Type = Convert.ToString(this.cboType3.SelectedItem) });
+            myCommandsSection.Commands.Add(new Command { Order = 4, Description = txtCommand4Desc.Text, Value = this.txtCommand4.Text, Type = Convert.ToString(this.cboType4.SelectedItem) });
+            myCommandsSection.Commands.Add(new Command { Order = 5, Description = txtCommand5Desc.Text, Value = this.txtCommand5.Text, Type = Convert.ToString(this.cboType5.SelectedItem) });
+            myCommandsSection.Commands.Add(new Command { Order = 6, Description = txtCommand6Desc.Text, Value = this.txtCommand6.Text, Type = Convert.ToString(this.cboType6.SelectedItem) });
+            myCommandsSection.Commands.Add(new Command { Order = 7, Description = txtCommand7Desc.Text, Value = this.txtCommand7.Text, Type = Convert.ToString(this.cboType7.SelectedItem) });
+            myCommandsSection.Commands.Add(new Command { Order = 8, Description = txtCommand8Desc.Text, Value = this.txtCommand8.Text, Type = Convert.ToString(this.cboType8.SelectedItem) });
+            myCommandsSection.Commands.Add(new Command { Order = 9, Description = txtCommand9Desc.Text, Value = this.txtCommand9.Text, Type = Convert.ToString(this.cboType9.SelectedItem) });
+            myCommandsSection.Commands.Add(new Command { Order = 10, Description = txtCommand10Desc.Text, Value = this.txtCommand10.Text, Type = Convert.ToString(this.cboType10.SelectedItem) });
             // Modified mode writes only the sections that changed. Here that is the rebuilt
             // "customCommands" section.
             config.Save(ConfigurationSaveMode.Modified);
@@ -151,8 +151,9 @@ namespace PRILEDOR.TerminalSerie
         private bool Validar()
         {
             // "ASCII" has no case, so any text, including empty, passes for ASCII rows. The same
-            // holds for a type string matching none of the cases.
-            switch (this.cboType1.SelectedItem.ToString())
+            // holds for a type string matching none of the cases, and for a row with no type
+            // selected, which reads as an empty string.
+            switch (Convert.ToString(this.cboType1.SelectedItem))
             {
                 case "Decimal":
                     // The rules for what counts as a valid decimal, binary or hexadecimal value
@@ -180,7 +181,7 @@ namespace PRILEDOR.TerminalSerie
                     break;
             }
 
-            switch (this.cboType2.SelectedItem.ToString())
+            switch (Convert.ToString(this.cboType2.SelectedItem))
             {
                 case "Decimal":
                     if (!TextValidator.DecimalValidator(this.txtCommand2.Text))
@@ -205,7 +206,7 @@ namespace PRILEDOR.TerminalSerie
                     break;
             }
 
-            switch (this.cboType3.SelectedItem.ToString())
+            switch (Convert.ToString(this.cboType3.SelectedItem))
             {
                 case "Decimal":
                     if (!TextValidator.DecimalValidator(this.txtCommand3.Text))
@@ -230,7 +231,7 @@ namespace PRILEDOR.TerminalSerie
                     break;
             }
 
-            switch (this.cboType4.SelectedItem.ToString())
+            switch (Convert.ToString(this.cboType4.SelectedItem))
             {
                 case "Decimal":
                     if (!TextValidator.DecimalValidator(this.txtCommand4.Text))
@@ -255,7 +256,7 @@ namespace PRILEDOR.TerminalSerie
                     break;
             }
 
-            switch (this.cboType5.SelectedItem.ToString())
+            switch (Convert.ToString(this.cboType5.SelectedItem))
             {
                 case "Decimal":
                     if (!TextValidator.DecimalValidator(this.txtCommand5.Text))
@@ -280,7 +281,7 @@ namespace PRILEDOR.TerminalSerie
                     break;
             }
 
-            switch (this.cboType6.SelectedItem.ToString())
+            switch (Convert.ToString(this.cboType6.SelectedItem))
             {
                 case "Decimal":
                     if (!TextValidator.DecimalValidator(this.txtCommand6.Text))
@@ -305,7 +306,7 @@ namespace PRILEDOR.TerminalSerie
                     break;
             }
 
-            switch (this.cboType7.SelectedItem.ToString())
+            switch (Convert.ToString(this.cboType7.SelectedItem))
             {
                 case "Decimal":
                     if (!TextValidator.DecimalValidator(this.txtCommand7.Text))
@@ -330,7 +331,7 @@ namespace PRILEDOR.TerminalSerie
                     break;
             }
 
-            switch (this.cboType8.SelectedItem.ToString())
+            switch (Convert.ToString(this.cboType8.SelectedItem))
             {
                 case "Decimal":
                     if (!TextValidator.DecimalValidator(this.txtCommand8.Text))
@@ -355,7 +356,7 @@ namespace PRILEDOR.TerminalSerie
                     break;
             }
 
-            switch (this.cboType9.SelectedItem.ToString())
+            switch (Convert.ToString(this.cboType9.SelectedItem))
             {
                 case "Decimal":
                     if (!TextValidator.DecimalValidator(this.txtCommand9.Text))
@@ -380,7 +381,7 @@ namespace PRILEDOR.TerminalSerie
                     break;
             }
 
-            switch (this.cboType10.SelectedItem.ToString())
+            switch (Convert.ToString(this.cboType10.SelectedItem))
             {
                 case "Decimal":
                     if (!TextValidator.DecimalValidator(this.txtCommand10.Text))
@@ -418,7 +419,7 @@ namespace PRILEDOR.TerminalSerie
             // The pair is always added at the end of the text, regardless of where the caret is.
             // For Binario, Decimal and Hexadecimal rows, Enter adds nothing, so those values can
             // never contain line breaks typed this way.
-            if (this.cboType10.SelectedItem.ToString() == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType10.SelectedItem) == "ASCII" && e.KeyChar == 13)
                 this.txtCommand10.Text += "\r\n";
         }
 
@@ -428,55 +429,55 @@ namespace PRILEDOR.TerminalSerie
         /// </summary>
         private void txtCommand1_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (this.cboType1.SelectedItem.ToString() == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType1.SelectedItem) == "ASCII" && e.KeyChar == 13)
                 this.txtCommand1.Text += "\r\n";
         }
 
         private void txtCommand2_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (this.cboType2.SelectedItem.ToString() == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType2.SelectedItem) == "ASCII" && e.KeyChar == 13)
                 this.txtCommand2.Text += "\r\n";
         }
 
         private void txtCommand3_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (this.cboType3.SelectedItem.ToString() == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType3.SelectedItem) == "ASCII" && e.KeyChar == 13)
                 this.txtCommand3.Text += "\r\n";
         }
 
         private void txtCommand4_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (this.cboType4.SelectedItem.ToString() == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType4.SelectedItem) == "ASCII" && e.KeyChar == 13)
                 this.txtCommand4.Text += "\r\n";
         }
 
         private void txtCommand5_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (this.cboType5.SelectedItem.ToString() == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType5.SelectedItem) == "ASCII" && e.KeyChar == 13)
                 this.txtCommand5.Text += "\r\n";
         }
 
         private void txtCommand6_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (this.cboType6.SelectedItem.ToString() == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType6.SelectedItem) == "ASCII" && e.KeyChar == 13)
                 this.txtCommand6.Text += "\r\n";
         }
 
         private void txtCommand7_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (this.cboType7.SelectedItem.ToString() == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType7.SelectedItem) == "ASCII" && e.KeyChar == 13)
                 this.txtCommand7.Text += "\r\n";
         }
 
         private void txtCommand8_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (this.cboType8.SelectedItem.ToString() == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType8.SelectedItem) == "ASCII" && e.KeyChar == 13)
                 this.txtCommand8.Text += "\r\n";
         }
 
         private void txtCommand9_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (this.cboType9.SelectedItem.ToString() == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType9.SelectedItem) == "ASCII" && e.KeyChar == 13)
                 this.txtCommand9.Text += "\r\n";
         }
     }

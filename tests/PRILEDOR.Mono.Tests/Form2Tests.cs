@@ -81,11 +81,14 @@ namespace PRILEDOR.Mono.Tests
             Fill(form, 2, "Bytes", "Decimal", "1 255");
             Fill(form, 3, "Bits", "Binario", "1010 11111111");
             Fill(form, 10, "Hexa", "Hexadecimal", "0a FF");
+            // A row with no type selected, as one without a saved entry is, is saved too.
+            ((ComboBox)form.Controls["cboType4"]).SelectedIndex = -1;
             Click(form, "btnSave");
             Assert.True(form.IsDisposed);
 
             string saved = File.ReadAllText(config);
             Assert.Contains("<command order=\"2\" description=\"Bytes\" value=\"1 255\" type=\"Decimal\" />", saved);
+            Assert.Contains("<command order=\"4\" description=\"\" value=\"\" type=\"\" />", saved);
             Assert.Equal(10, saved.Split(new[] { "<command " }, StringSplitOptions.None).Length - 1);
 
             form = Open();
@@ -139,6 +142,8 @@ namespace PRILEDOR.Mono.Tests
             Fill(form, 2, "", "Decimal", "12");
             PressKey(form.Controls["txtCommand1"], '\r');
             PressKey(form.Controls["txtCommand2"], '\r');
+            ((ComboBox)form.Controls["cboType3"]).SelectedIndex = -1;
+            PressKey(form.Controls["txtCommand3"], '\r');
             Assert.Equal("AT\r\n", form.Controls["txtCommand1"].Text);
             Assert.Equal("12", form.Controls["txtCommand2"].Text);
             form.Close();
