@@ -17,11 +17,15 @@ namespace  PRILEDOR.Utils.Configuration
             get
             {
                 if (commPort == string.Empty)
-                    commPort = ConfigurationManager.AppSettings["CommPort"];
+                    GetCommConfiguration();
                 return SerialPort.commPort;
             }
             set
             {
+                // The stored values are loaded first, so that reading another value later does not
+                // reload them over this one.
+                if (commPort == string.Empty)
+                    GetCommConfiguration();
                 SerialPort.commPort = value;
             }
         }
@@ -31,11 +35,13 @@ namespace  PRILEDOR.Utils.Configuration
             get
             {
                 if (baudRate == string.Empty)
-                    baudRate = ConfigurationManager.AppSettings["BaudRate"];
+                    GetCommConfiguration();
                 return SerialPort.baudRate;
             }
             set
             {
+                if (baudRate == string.Empty)
+                    GetCommConfiguration();
                 SerialPort.baudRate = value;
             }
         }
@@ -45,11 +51,13 @@ namespace  PRILEDOR.Utils.Configuration
             get
             {
                 if (dataBits == string.Empty)
-                    dataBits = ConfigurationManager.AppSettings["DataBits"];
+                    GetCommConfiguration();
                 return SerialPort.dataBits;
             }
             set
             {
+                if (dataBits == string.Empty)
+                    GetCommConfiguration();
                 SerialPort.dataBits = value;
             }
         }
@@ -59,11 +67,13 @@ namespace  PRILEDOR.Utils.Configuration
             get
             {
                 if (parity == string.Empty)
-                    parity = ConfigurationManager.AppSettings["Parity"];
+                    GetCommConfiguration();
                 return SerialPort.parity;
             }
             set
             {
+                if (parity == string.Empty)
+                    GetCommConfiguration();
                 SerialPort.parity = value;
             }
         }
@@ -73,11 +83,13 @@ namespace  PRILEDOR.Utils.Configuration
             get
             {
                 if (stopBit == string.Empty)
-                    stopBit = ConfigurationManager.AppSettings["StopBit"];
+                    GetCommConfiguration();
                 return SerialPort.stopBit;
             }
             set
             {
+                if (stopBit == string.Empty)
+                    GetCommConfiguration();
                 SerialPort.stopBit = value;
             }
         }
@@ -87,11 +99,13 @@ namespace  PRILEDOR.Utils.Configuration
             get
             {
                 if (timeout == -1)
-                    timeout = Convert.ToInt32(ConfigurationManager.AppSettings["Timeout"]);
+                    GetCommConfiguration();
                 return SerialPort.timeout;
             }
             set
             {
+                if (timeout == -1)
+                    GetCommConfiguration();
                 SerialPort.timeout = value;
             }
         }
