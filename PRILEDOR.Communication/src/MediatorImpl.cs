@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Configuration;
-using System.Data.SqlClient;
 using System.Data;
 using System.Threading;
 using PRILEDOR.Communication.Base;
@@ -50,7 +49,7 @@ namespace PRILEDOR.Communication
 
             try
             {
-                ((SerialCommunicator)Communicator).Close();
+                Communicator.Close();
             }
             catch { }
         }
@@ -67,7 +66,7 @@ namespace PRILEDOR.Communication
                 OnReceivedAsyncResponse -= new ReceivedAsyncResponse(MediatorImpl_OnReceivedAsyncResponse);
                 OnReceivedAsyncResponse += new ReceivedAsyncResponse(MediatorImpl_OnReceivedAsyncResponse);
                 if (!((SerialCommunicator)Communicator).Adapter.IsOpen)
-                    ((SerialCommunicator)Communicator).ReConnect();
+                    Communicator.ReConnect();
 
                 return true;
             }
@@ -104,9 +103,9 @@ namespace PRILEDOR.Communication
             ((SerialCommunicator)Communicator).DataBits = Convert.ToInt32(SerialPort.DataBits);
             ((SerialCommunicator)Communicator).Parity = SerialPort.Parity;
             ((SerialCommunicator)Communicator).StopBit = SerialPort.StopBit;
-            ((SerialCommunicator)Communicator).RoutingXmlPath = Setting.GetConfiguration("RoutingXmlPath");
-            ((SerialCommunicator)Communicator).MyAddress = Convert.ToByte(Setting.GetConfiguration("MyAddress"));
-            ((SerialCommunicator)Communicator).MyNetWorAddress = Convert.ToByte(Setting.GetConfiguration("MyNetWorAddress"));
+            Communicator.RoutingXmlPath = Setting.GetConfiguration("RoutingXmlPath");
+            Communicator.MyAddress = Convert.ToByte(Setting.GetConfiguration("MyAddress"));
+            Communicator.MyNetWorAddress = Convert.ToByte(Setting.GetConfiguration("MyNetWorAddress"));
             ((SerialCommunicator)Communicator).OnDataReceived += new Base.Communicator.DataReceived(Communicator_DataReceived);
 
             ((SerialCommunicator)Communicator).Connect();

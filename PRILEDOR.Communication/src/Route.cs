@@ -1,7 +1,5 @@
 using System.Configuration;
 using System;
-using System.Runtime.CompilerServices;
-using Microsoft.Win32.SafeHandles;
 
 namespace PRILEDOR.Communication
 {
@@ -178,16 +176,16 @@ namespace PRILEDOR.Communication
         /// </summary>
         public void Remove(short key)
         {
-            int key_int = -1;
+            int index = -1;
             int i = 0;
-            foreach (Route items in this)
+            foreach (Route route in this)
             {
-                if (GetElementKey(items).ToString() == key.ToString())
-                    key_int = i;
+                if (GetElementKey(route).ToString() == key.ToString())
+                    index = i;
                 i++;
             }
-            if (key_int > -1)
-                RemoveAt(key_int);
+            if (index > -1)
+                RemoveAt(index);
         }
 
         public void RemoveAt(int element)

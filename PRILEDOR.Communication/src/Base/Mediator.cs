@@ -42,7 +42,7 @@ namespace PRILEDOR.Communication.Base
                 {
                     // Bits 3 to 6 of byte 1 hold the hop count, 0 to 15. For byte 1 = 0x9A, 0x9A &
                     // 0x78 = 0x18, and 0x18 / 8 = 3.
-                    n = (DataReceived[1] & (byte)0x78) / 8;
+                    n = (DataReceived[1] & 0x78) / 8;
                 }
                 catch
                 {
@@ -53,7 +53,7 @@ namespace PRILEDOR.Communication.Base
         public int RouteNumber
         {
             // The low three bits of byte 1 give the route number, 0 to 7. For 0x9A this is 2.
-            get { return ByteAt(1) & (byte)0x7; }
+            get { return ByteAt(1) & 0x7; }
         }
         public byte SourceAddress
         {
@@ -210,7 +210,7 @@ namespace PRILEDOR.Communication.Base
 
         public static System.Configuration.Configuration config
         {
-            get { return (System.Configuration.Configuration)ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None); }
+            get { return ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None); }
         }
         public static RouteSection section
         {

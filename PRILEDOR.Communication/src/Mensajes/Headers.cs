@@ -10,7 +10,7 @@ namespace PRILEDOR.Communication.Mensajes
     /// </summary>
     public class Headers : AbstractHeader
     {
-        public static Dictionary<string, AbstractHeader> HeaderList
+        public new static Dictionary<string, AbstractHeader> HeaderList
         {
             get
             {

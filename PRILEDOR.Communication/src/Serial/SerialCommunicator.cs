@@ -80,8 +80,7 @@ namespace PRILEDOR.Communication.Serial
                 {
                     // The first byte is the total frame length, including itself. For example, 5 means
                     // this byte plus 4 more.
-                    byte len = GetFromBuffer();
-                    response.Lenght = len;
+                    response.Lenght = GetFromBuffer();
                     response.DataReceived = new byte[response.Lenght];
                     response.DataReceived[0] = response.Lenght;
                     for (int i = 1; i < response.Lenght; i++)
@@ -204,7 +203,7 @@ namespace PRILEDOR.Communication.Serial
                 lock (buffer)
                     while (Adapter.BytesToRead > 0)
                         buffer.Add(Convert.ToByte(Adapter.ReadByte()));
-                timerRecepcion = new Timer((_) => timerRecepcion_Elapsed(), null, timerRecepcionInterval, -1);
+                timerRecepcion = new Timer((_) => timerRecepcion_Elapsed(), null, timerRecepcionInterval, Timeout.Infinite);
             }
             catch { }
         }
