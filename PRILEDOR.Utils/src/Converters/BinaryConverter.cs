@@ -73,10 +73,10 @@ namespace PRILEDOR.Utils.Converters
                     b.Add(false);
             }
 
-            int resto = (b.Count / 8);
+            int cantidadBytes = b.Count / 8;
 
             StringBuilder sb = new StringBuilder();
-            for(int i = 0; i < resto; i++)
+            for(int i = 0; i < cantidadBytes; i++)
             {
                 if(!Char.IsControl(Convert.ToChar(ToByte(b.ToArray(), i * 8))))
                     sb.Append(Convert.ToChar(ToByte(b.ToArray(), i * 8)));
@@ -96,10 +96,10 @@ namespace PRILEDOR.Utils.Converters
                     b.Add(false);
             }
 
-            int resto = (b.Count / 8);
+            int cantidadBytes = b.Count / 8;
 
             StringBuilder sb = new StringBuilder();
-            for (int i = 0; i < resto; i++)
+            for (int i = 0; i < cantidadBytes; i++)
             {
                 if(sb.Length > 0)
                     sb.Append(" ");
@@ -122,9 +122,9 @@ namespace PRILEDOR.Utils.Converters
                     b.Add(false);
             }
 
-            int resto = (b.Count / 8);
+            int cantidadBytes = b.Count / 8;
 
-            for (int i = 0; i < resto; i++)
+            for (int i = 0; i < cantidadBytes; i++)
                 lb.Add(ToByte(b.ToArray(), i * 8));
 
             return lb;
@@ -142,9 +142,9 @@ namespace PRILEDOR.Utils.Converters
                     b.Add(false);
             }
 
-            int resto = (b.Count / 8);
+            int cantidadBytes = b.Count / 8;
 
-            for (int i = 0; i < resto; i++)
+            for (int i = 0; i < cantidadBytes; i++)
                 lb.Add(ToByte(b.ToArray(), i * 8));
             
             return lb.ToArray();
@@ -170,14 +170,14 @@ namespace PRILEDOR.Utils.Converters
             List<bool> r = new List<bool>();
             for (int i = 0; i < 8; i++)
             {
-                double resto = p / 2;
-                double div = p % 2;
-                if (div == 1 || (i == 7 && resto == 1))
+                double cociente = p / 2;
+                double resto = p % 2;
+                if (resto == 1 || (i == 7 && cociente == 1))
                     r.Add(true);
                 else
                     r.Add(false);
 
-                p = Convert.ToByte(resto);
+                p = Convert.ToByte(cociente);
             }
             return r.ToArray();
         }

@@ -60,8 +60,8 @@ namespace PRILEDOR.Utils.Converters
         public static string UTF8ToAscii(string texto)
         {
             byte[] utf8bytes = System.Text.Encoding.UTF8.GetBytes(texto);
-            byte[] iso8859Bytes = System.Text.Encoding.Convert(System.Text.Encoding.UTF8, System.Text.Encoding.ASCII, utf8bytes);
-            return System.Text.Encoding.ASCII.GetString(iso8859Bytes);
+            byte[] asciiBytes = System.Text.Encoding.Convert(System.Text.Encoding.UTF8, System.Text.Encoding.ASCII, utf8bytes);
+            return System.Text.Encoding.ASCII.GetString(asciiBytes);
         }
           
     }

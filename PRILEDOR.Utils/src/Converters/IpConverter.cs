@@ -22,7 +22,6 @@ namespace PRILEDOR.Utils.Converters
         public static string ToString(int param)
         {
             string r = "";
-            bool b = false;
             
             foreach (byte by in System.BitConverter.GetBytes(param))
             {
@@ -37,11 +36,7 @@ namespace PRILEDOR.Utils.Converters
             foreach (string s in param.Split('.'))
                 lb.Add(Convert.ToByte(s));
 
-            int i;
-            
-            i = System.BitConverter.ToInt32(lb.ToArray(), 0);
-
-            return i;       
+            return System.BitConverter.ToInt32(lb.ToArray(), 0);
         }
    
     }

@@ -23,9 +23,7 @@ namespace PRILEDOR.Utils.Converters
             binForm.Binder = new AllowedTypesBinder();
             memStream.Write(arrBytes, 0, arrBytes.Length);
             memStream.Seek(0, SeekOrigin.Begin);
-            Object obj = (Object)binForm.Deserialize(memStream);
-
-            return obj;
+            return binForm.Deserialize(memStream);
         }
     }
 }

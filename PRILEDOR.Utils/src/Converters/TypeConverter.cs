@@ -18,9 +18,7 @@ namespace PRILEDOR.Utils.Converters
         {
             if (p == string.Empty)
                 return decimal.Zero;
-            string s = p.Replace(" ", "");
-
-            return Convert.ToDecimal(s);
+            return Convert.ToDecimal(p.Replace(" ", ""));
 
         }
     }

@@ -50,9 +50,7 @@ namespace PRILEDOR.Utils.Files
             DataTable dataTable = new DataTable();
             try
             {
-                string connStr = string.Empty;
-
-                connStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + @";Extended Properties=""Excel 8.0;Imex=2;HDR=Yes;""";
+                string connStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + @";Extended Properties=""Excel 8.0;Imex=2;HDR=Yes;""";
 
                 using (OleDbConnection connExcel = new OleDbConnection(connStr))
                 {
@@ -66,8 +64,7 @@ namespace PRILEDOR.Utils.Files
                     //Get the name of First Sheet
                     connExcel.Open();
                 
-                    DataTable dtExcelSchema;
-                    dtExcelSchema = connExcel.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
+                    DataTable dtExcelSchema = connExcel.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
                     string SheetName = dtExcelSchema.Rows[0]["TABLE_NAME"].ToString();
                     connExcel.Close();
 
@@ -94,9 +91,7 @@ namespace PRILEDOR.Utils.Files
             DataTable dataTable = new DataTable();
             try
             {
-                string connStr = string.Empty;
-
-                connStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + @";Extended Properties=""Excel 8.0;Imex=2;HDR=Yes;""";
+                string connStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + @";Extended Properties=""Excel 8.0;Imex=2;HDR=Yes;""";
 
                 using (OleDbConnection connExcel = new OleDbConnection(connStr))
                 {
@@ -129,9 +124,7 @@ namespace PRILEDOR.Utils.Files
 
             try
             {
-                string connStr = string.Empty;
-
-                connStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + @";Extended Properties=""Excel 8.0;Imex=2;HDR=Yes;""";
+                string connStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + @";Extended Properties=""Excel 8.0;Imex=2;HDR=Yes;""";
 
                 using (OleDbConnection connExcel = new OleDbConnection(connStr))
                 {
@@ -166,9 +159,7 @@ namespace PRILEDOR.Utils.Files
                 if (!File.Exists(file))
             		File.Copy(fileOriginal, file);
             		
-            	string connStr = string.Empty;
-
-                connStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + @";Extended Properties=""Excel 8.0;Imex=2;HDR=Yes;""";
+                string connStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file + @";Extended Properties=""Excel 8.0;Imex=2;HDR=Yes;""";
 
                 using (OleDbConnection connExcel = new OleDbConnection(connStr))
                 {
@@ -223,18 +214,18 @@ namespace PRILEDOR.Utils.Files
         {
             try
             {
-                Encoding enc1 = Encoding.GetEncoding("iso-8859-1");
-                Encoding enc = Encoding.UTF8;
-                using (StreamWriter writer = new StreamWriter(new FileStream(file, FileMode.Create), enc1))
+                Encoding iso88591 = Encoding.GetEncoding("iso-8859-1");
+                Encoding utf8 = Encoding.UTF8;
+                using (StreamWriter writer = new StreamWriter(new FileStream(file, FileMode.Create), iso88591))
                 {
 
                     //Creo las columnas
                     StringBuilder sb = new StringBuilder();
                     foreach (DataColumn dc in dt.Columns)
                     {
-                        byte[] utf8bytes = enc.GetBytes(dc.ColumnName);
-                        byte[] iso8859Bytes = Encoding.Convert(enc, enc1, utf8bytes);
-                        string s = enc1.GetString(iso8859Bytes);
+                        byte[] utf8bytes = utf8.GetBytes(dc.ColumnName);
+                        byte[] iso8859Bytes = Encoding.Convert(utf8, iso88591, utf8bytes);
+                        string s = iso88591.GetString(iso8859Bytes);
                     
                         sb.Append(s + ";");
                     }
@@ -246,9 +237,9 @@ namespace PRILEDOR.Utils.Files
                         sb = new StringBuilder();
                         foreach (DataColumn dc in dt.Columns)
                         {
-                            byte[] utf8bytes = enc.GetBytes(dr[dc].ToString());
-                            byte[] iso8859Bytes = Encoding.Convert(enc, enc1, utf8bytes);
-                            string s = enc1.GetString(iso8859Bytes);
+                            byte[] utf8bytes = utf8.GetBytes(dr[dc].ToString());
+                            byte[] iso8859Bytes = Encoding.Convert(utf8, iso88591, utf8bytes);
+                            string s = iso88591.GetString(iso8859Bytes);
 
                         
                             sb.Append(s + ";");
@@ -271,10 +262,9 @@ namespace PRILEDOR.Utils.Files
 
             try
             {
-                Encoding enc1 = Encoding.GetEncoding("iso-8859-1");
-                Encoding enc = Encoding.UTF8;
+                Encoding iso88591 = Encoding.GetEncoding("iso-8859-1");
 
-                using (StreamReader sr = new StreamReader(file, enc1))
+                using (StreamReader sr = new StreamReader(file, iso88591))
                 {
 
                     //Creo las columnas
@@ -308,7 +298,7 @@ namespace PRILEDOR.Utils.Files
                     sr.Close();
                 }
             }
-            catch (Exception ex)
+            catch
             {
             }
 
