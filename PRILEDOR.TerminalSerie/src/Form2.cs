@@ -410,7 +410,7 @@ namespace PRILEDOR.TerminalSerie
         }
 
         /// <summary>
-        /// Character 13 is the Enter key. These boxes are single-line, so Enter by itself adds
+        /// These boxes are single-line, so Enter by itself adds
         /// nothing to the text. For ASCII rows, a carriage return and line feed pair is appended
         /// instead, and it becomes part of the value that gets stored.
         /// </summary>
@@ -419,7 +419,7 @@ namespace PRILEDOR.TerminalSerie
             // The pair is always added at the end of the text, regardless of where the caret is.
             // For Binario, Decimal and Hexadecimal rows, Enter adds nothing, so those values can
             // never contain line breaks typed this way.
-            if (Convert.ToString(this.cboType10.SelectedItem) == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType10.SelectedItem) == "ASCII" && e.KeyChar == (char)Keys.Enter)
                 this.txtCommand10.Text += "\r\n";
         }
 
@@ -429,55 +429,55 @@ namespace PRILEDOR.TerminalSerie
         /// </summary>
         private void txtCommand1_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (Convert.ToString(this.cboType1.SelectedItem) == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType1.SelectedItem) == "ASCII" && e.KeyChar == (char)Keys.Enter)
                 this.txtCommand1.Text += "\r\n";
         }
 
         private void txtCommand2_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (Convert.ToString(this.cboType2.SelectedItem) == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType2.SelectedItem) == "ASCII" && e.KeyChar == (char)Keys.Enter)
                 this.txtCommand2.Text += "\r\n";
         }
 
         private void txtCommand3_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (Convert.ToString(this.cboType3.SelectedItem) == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType3.SelectedItem) == "ASCII" && e.KeyChar == (char)Keys.Enter)
                 this.txtCommand3.Text += "\r\n";
         }
 
         private void txtCommand4_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (Convert.ToString(this.cboType4.SelectedItem) == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType4.SelectedItem) == "ASCII" && e.KeyChar == (char)Keys.Enter)
                 this.txtCommand4.Text += "\r\n";
         }
 
         private void txtCommand5_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (Convert.ToString(this.cboType5.SelectedItem) == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType5.SelectedItem) == "ASCII" && e.KeyChar == (char)Keys.Enter)
                 this.txtCommand5.Text += "\r\n";
         }
 
         private void txtCommand6_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (Convert.ToString(this.cboType6.SelectedItem) == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType6.SelectedItem) == "ASCII" && e.KeyChar == (char)Keys.Enter)
                 this.txtCommand6.Text += "\r\n";
         }
 
         private void txtCommand7_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (Convert.ToString(this.cboType7.SelectedItem) == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType7.SelectedItem) == "ASCII" && e.KeyChar == (char)Keys.Enter)
                 this.txtCommand7.Text += "\r\n";
         }
 
         private void txtCommand8_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (Convert.ToString(this.cboType8.SelectedItem) == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType8.SelectedItem) == "ASCII" && e.KeyChar == (char)Keys.Enter)
                 this.txtCommand8.Text += "\r\n";
         }
 
         private void txtCommand9_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (Convert.ToString(this.cboType9.SelectedItem) == "ASCII" && e.KeyChar == 13)
+            if (Convert.ToString(this.cboType9.SelectedItem) == "ASCII" && e.KeyChar == (char)Keys.Enter)
                 this.txtCommand9.Text += "\r\n";
         }
     }
