@@ -25,12 +25,12 @@ namespace PRILEDOR.Minci
         /// <summary>
         /// Agrega un control al Array de controles
         /// </summary>
-        /// <param name="txt">Control a agregar</param>
-        public void Add(ucConfDestino txt)
+        /// <param name="control">Control a agregar</param>
+        public void Add(ucConfDestino control)
         {
             // Items keep the order they were added in, so an item's position is its index for the
             // indexer.
-            List.Add(txt);
+            List.Add(control);
         }
 
         /// <summary>
