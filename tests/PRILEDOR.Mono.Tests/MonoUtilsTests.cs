@@ -65,10 +65,33 @@ namespace PRILEDOR.Mono.Tests
             Assert.Equal(new[] { 1, 2 }, (int[])Serialize.ByteArrayToObject(Serialize.ObjectToByteArray(new[] { 1, 2 })));
             Assert.Null(Serialize.ObjectToByteArray(null));
 
-            // Data naming any other type is refused, not turned into that object.
-            Assert.Throws<SerializationException>(() => BinaryConverter.DeserializeData(BinaryConverter.SerializeData(new Version(1, 2))));
-            Assert.Throws<SerializationException>(() => Serialize.ByteArrayToObject(Serialize.ObjectToByteArray(new List<Version> { new Version(1, 2) })));
+            // A caller's own [Serializable] class comes back through both pairs with equal fields.
+            Equipo equipo = new Equipo { Nombre = "Peña", Direccion = 42, Ruta = new List<byte> { 1, 2, 255 }, Alta = new DateTime(2024, 5, 17, 10, 30, 0, DateTimeKind.Utc) };
+            foreach (Equipo copia in new[] { (Equipo)BinaryConverter.DeserializeData(BinaryConverter.SerializeData(equipo)),
+                                             (Equipo)Serialize.ByteArrayToObject(Serialize.ObjectToByteArray(equipo)) })
+            {
+                Assert.NotSame(equipo, copia);
+                Assert.Equal(equipo.Nombre, copia.Nombre);
+                Assert.Equal(equipo.Direccion, copia.Direccion);
+                Assert.Equal(equipo.Ruta, copia.Ruta);
+                Assert.Equal(equipo.Alta, copia.Alta);
+                Assert.Equal(DateTimeKind.Utc, copia.Alta.Kind);
+            }
+
+            // A class without [Serializable] is refused when it is written.
+            Assert.Throws<SerializationException>(() => BinaryConverter.SerializeData(new SinSerializable()));
         }
+
+        [Serializable]
+        class Equipo
+        {
+            public string Nombre;
+            public int Direccion;
+            public List<byte> Ruta;
+            public DateTime Alta;
+        }
+
+        class SinSerializable { }
 
         [Fact]
         public void Excel2010ReadsTheFirstTableOfTheFirstSheet()

@@ -26,7 +26,6 @@ namespace PRILEDOR.Utils.Converters
             //read our serialized data stired in the byte array into a mem stream
             MemoryStream ms = new MemoryStream(theByteArray);
             BinaryFormatter serializer = new BinaryFormatter();
-            serializer.Binder = new AllowedTypesBinder();
 
             //Make sure the current position in the stream is set to zero prior to attempting to descerialize
             ms.Position = 0;

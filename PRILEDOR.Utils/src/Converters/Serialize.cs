@@ -20,7 +20,6 @@ namespace PRILEDOR.Utils.Converters
         {
             MemoryStream memStream = new MemoryStream();
             BinaryFormatter binForm = new BinaryFormatter();
-            binForm.Binder = new AllowedTypesBinder();
             memStream.Write(arrBytes, 0, arrBytes.Length);
             memStream.Seek(0, SeekOrigin.Begin);
             return binForm.Deserialize(memStream);
